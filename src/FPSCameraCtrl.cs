@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class FPSCameraCtrl : MonoBehaviour
+{
+    public Transform camera_transfrom;
+    public Vector3 v3 = new Vector3(30, 0, 0);
+    public InputCtrl input;
+    /// <summary>
+    /// limit tracks accumulated pitch in degrees, which Update keeps within -85..80; one frame's
+    /// step can overshoot the bound.
+    /// </summary>
+    private float limit = 0;
+    void Start()
+    {
+        input = GetComponent<InputCtrl>();
+    }
+    void Update()
+    {
+        if ((Input.GetKey(KeyCode.JoystickButton4) || Input.GetKey(KeyCode.Q)) && limit > -85)
+        {
+            CamRotateDown();
+        }
+        else if ((Input.GetKey(KeyCode.JoystickButton5) || Input.GetKey(KeyCode.E)) && limit < 80)
+        {
+            CamRotateUp();
+        }
+
+
+    }
+    public void CamRotateUp()
+    {
+        // Skipped while the camera is inactive, so limit never moves without the real pitch.
+        if (!camera_transfrom.gameObject.activeInHierarchy) return;
+        // Negative x tilts up; limit changes by the same amount to stay in step.
+        camera_transfrom.Rotate(-v3 * Time.deltaTime);
+        limit += v3.x * Time.deltaTime;
+    }
+    public void CamRotateDown()
+    {
+        if (!camera_transfrom.gameObject.activeInHierarchy) return;
+        camera_transfrom.Rotate(v3 * Time.deltaTime);
+        limit -= v3.x * Time.deltaTime;
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class FloatingCtrl : MonoBehaviour
+{
+    public Vector3 floating_dir;
+    private Rigidbody rb;
+    public static float force = 10;
+    private void Awake()
+    {
+        rb = GetComponent<Rigidbody>();
+    }
+    void Update()
+    {
+        // A new random direction every frame gives jitter rather than steady drift; outside GPS
+        // mode the push is three times stronger.
+        floating_dir = Random.insideUnitSphere.normalized;
+        if (GameManager.flyModel == FlyModel.GPS模式)
+        {
+            rb.AddForce(floating_dir * force);
+        }
+        else
+        {
+            rb.AddForce(floating_dir * force * 3);
+        }
+    }
+}

@@ -1,0 +1,110 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+using SerializableAttribute = System.SerializableAttribute;
+
+public class HttpService : MonoBehaviour
+{
+    const string url = "http://203.0.113.10:8888/phb";
+    const string url_post = "http://203.0.113.10:8888/tj";
+    PhbTotalEntity phb = null;
+    bool Iscommit = true;
+
+    public void ReNewPhbJSON()
+    {
+        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+        request.Method = "GET";
+        using (WebResponse _response = request.GetResponse())
+        {
+            Stream response = _response.GetResponseStream();
+            StreamReader reader = new StreamReader(response, System.Text.Encoding.UTF8);
+            string temp = reader.ReadToEnd();
+            phb = JsonUtility.FromJson<PhbTotalEntity>(temp);
+        }
+    }
+    private void CommitPhbJSON(int id, string time)
+    {
+        {
+            if (phb == null) return;
+            PhbEntity lel = phb.phb.FirstOrDefault(v => v.id == id);
+            if (lel == null)
+            {
+                phb.phb.Add(new PhbEntity { id = id, time = time });
+            }
+            else if (float.Parse(time) < float.Parse(lel.time))
+            {
+                lel.time = time;
+            }
+            else return;
+        }
+
+        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url_post);
+        request.Method = "POST";
+
+        string json = JsonUtility.ToJson(phb);
+        byte[] data = System.Text.Encoding.ASCII.GetBytes(json);
+
+        request.ContentType = "application/json";
+        request.ContentLength = data.Length;
+        using (Stream write = request.GetRequestStream())
+        {
+            write.Write(data, 0, data.Length);
+        }
+    }
+    public IEnumerator GetPhbTime(int id, Text text)
+    {
+        var new_network = new Thread(() =>
+        {
+            ReNewPhbJSON();
+        });
+        new_network.Start();
+        for (int i = 0; i < 12; i++)
+        {
+            if (phb!= null)
+            {
+                var entity = phb.phb.FirstOrDefault(v => v.id == id);
+                if (entity != null)
+                    text.text = entity.time + "秒";
+                else
+                    text.text = "暂无记录";
+                break;
+            }
+            else yield return new WaitForSeconds(1f);
+        }
+        if (phb != null)
+            text.transform.parent.gameObject.SetActive(true);
+    }
+    public void CommitNewTime(int id, string time)
+    {
+        var new_network = new Thread(() =>
+        {
+            CommitPhbJSON(id, time);
+        });
+        new_network.Start();
+    }
+    private void Update()
+    {
+        if (GameManager.IsComplete && Iscommit)
+        {
+            CommitNewTime(GameManager.SceneNumber, GameManager.time.ToString("#.#"));
+            Iscommit = false;
+            Debug.Log("commit");
+        }
+    }
+}
+[System.Serializable]
+public class PhbTotalEntity
+{
+    public List<PhbEntity> phb;
+}
+[System.Serializable]
+public class PhbEntity
+{
+    public int id;
+    public string time;
+}
