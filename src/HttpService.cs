@@ -10,8 +10,9 @@ using SerializableAttribute = System.SerializableAttribute;
 
 public class HttpService : MonoBehaviour
 {
-    const string url = "http://203.0.113.10:8888/phb";
-    const string url_post = "http://203.0.113.10:8888/tj";
+    public string server = "http://203.0.113.10:8888";
+    string url => server + "/phb";
+    string url_post => server + "/tj";
     PhbTotalEntity phb = null;
     bool Iscommit = true;
 
@@ -55,6 +56,7 @@ public class HttpService : MonoBehaviour
         {
             write.Write(data, 0, data.Length);
         }
+        request.GetResponse().Close();
     }
     public IEnumerator GetPhbTime(int id, Text text)
     {

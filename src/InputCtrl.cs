@@ -48,13 +48,13 @@ public class InputCtrl : MonoBehaviour
                 key_R_horizontal_intensity = right_RockerCtrl.GetIntensityDir().x;
                 break;
         }
-        // Each axis is scaled by sqrt(1 - other² / 2) to pull the square input range toward a
-        // circle. Example: input 1,1 gives vertical 0.707, then horizontal sqrt(1 - 0.25) = 0.866
-        // from the already scaled vertical.
+        // Each axis is scaled by sqrt(1 - other² / 2) of the values as read, to pull the square
+        // input range toward a circle. Example: input 1,1 gives 0.707 for both.
+        float vertical = key_vertical_intensity, r_vertical = key_R_vertical_intensity;
         key_vertical_intensity *= Mathf.Sqrt(1f - key_horizontal_intensity * key_horizontal_intensity * 0.5f);
-        key_horizontal_intensity *= Mathf.Sqrt(1f - key_vertical_intensity * key_vertical_intensity * 0.5f);
+        key_horizontal_intensity *= Mathf.Sqrt(1f - vertical * vertical * 0.5f);
         key_R_vertical_intensity *= Mathf.Sqrt(1f - key_R_horizontal_intensity * key_R_horizontal_intensity * 0.5f);
-        key_R_horizontal_intensity *= Mathf.Sqrt(1f - key_R_vertical_intensity * key_R_vertical_intensity * 0.5f);
+        key_R_horizontal_intensity *= Mathf.Sqrt(1f - r_vertical * r_vertical * 0.5f);
     }
     public void PowerStarSetting()
     {

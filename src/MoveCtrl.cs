@@ -131,9 +131,9 @@ public class MoveCtrl : MonoBehaviour
             velocity.z = forword;
             if (InputCtrl.Power_Start)
                 velocity.y = up;
-            // Normalizing drops stick magnitude: forword 0.3 alone still targets 10 units per
-            // second. The scaling is then applied on world axes.
-            velocity = transform.TransformVector(velocity).normalized;
+            // The stick's magnitude is kept: forword 0.3 alone targets 3 units per second. The
+            // scaling is then applied on world axes.
+            velocity = transform.TransformVector(velocity);
             velocity.x *= speed;
             velocity.z *= speed;
             velocity.y *= up_down_speed;

@@ -36,6 +36,6 @@ public class UnityFlockController : MonoBehaviour {
 		var x = Random.Range(initialPosition.x - bound.x, initialPosition.x + bound.x);
         var y = Random.Range(initialPosition.y - bound.y, initialPosition.y + bound.y);
         var z = Random.Range(initialPosition.z - bound.z, initialPosition.z + bound.z);
-		nextMovementPoint = initialPosition + new Vector3(x, y, z);
+		nextMovementPoint = new Vector3(x, y, z);
 	}
 }
