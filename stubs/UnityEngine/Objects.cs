@@ -119,7 +119,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => values[name] = value;
         public void SetFloat(string name, float value) => values[name] = value;
         public bool GetBool(string name) => values.TryGetValue(name, out var v) && (bool)v;
-        public float GetFloat(string name) => values.TryGetValue(name, out var v) ? (float)v : 0;
     }
 
     // A played system stops by itself after its duration, 5 s of game time.
