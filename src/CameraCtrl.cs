@@ -73,9 +73,9 @@ public class CameraCtrl : MonoBehaviour
         }
         else
         {
-            // This swaps first-person and third-person only while exactly one of them is active.
+            // This swaps first-person and third-person; from the free view it goes to third-person.
             tps_camera.SetActive(!tps_camera.activeInHierarchy);
-            fps_camera.SetActive(!fps_camera.activeInHierarchy);
+            fps_camera.SetActive(!tps_camera.activeInHierarchy);
             free_camera.SetActive(false);
         }
 

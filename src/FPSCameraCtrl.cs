@@ -6,7 +6,7 @@ public class FPSCameraCtrl : MonoBehaviour
     public Vector3 v3 = new Vector3(30, 0, 0);
     public InputCtrl input;
     /// <summary>
-    /// limit tracks accumulated pitch in degrees, which Update keeps within -85..80; one frame's
+    /// limit tracks accumulated pitch in degrees, which each step keeps within -85..80; one frame's
     /// step can overshoot the bound.
     /// </summary>
     private float limit = 0;
@@ -30,14 +30,14 @@ public class FPSCameraCtrl : MonoBehaviour
     public void CamRotateUp()
     {
         // Skipped while the camera is inactive, so limit never moves without the real pitch.
-        if (!camera_transfrom.gameObject.activeInHierarchy) return;
+        if (!camera_transfrom.gameObject.activeInHierarchy || limit >= 80) return;
         // Negative x tilts up; limit changes by the same amount to stay in step.
         camera_transfrom.Rotate(-v3 * Time.deltaTime);
         limit += v3.x * Time.deltaTime;
     }
     public void CamRotateDown()
     {
-        if (!camera_transfrom.gameObject.activeInHierarchy) return;
+        if (!camera_transfrom.gameObject.activeInHierarchy || limit <= -85) return;
         camera_transfrom.Rotate(v3 * Time.deltaTime);
         limit -= v3.x * Time.deltaTime;
     }

@@ -9,10 +9,10 @@ public class FloatingCtrl : MonoBehaviour
     {
         rb = GetComponent<Rigidbody>();
     }
-    void Update()
+    void FixedUpdate()
     {
-        // A new random direction every frame gives jitter rather than steady drift; outside GPS
-        // mode the push is three times stronger.
+        // A new random direction every physics step gives jitter rather than steady drift;
+        // outside GPS mode the push is three times stronger.
         floating_dir = Random.insideUnitSphere.normalized;
         if (GameManager.flyModel == FlyModel.GPS模式)
         {

@@ -67,18 +67,20 @@ public class FreeCameraCtrl : MonoBehaviour
 
     }
     /// <summary>
-    /// Pitch is tracked in degrees as in FPSCameraCtrl, and Update caps it to -85..80.
+    /// Pitch is tracked in degrees as in FPSCameraCtrl, and each step caps it to -85..80.
     /// </summary>
     private float limit = 0;
     public Vector3 v3 = new Vector3(30, 0, 0);
     public void CamRotateUp()
     {
+        if (limit >= 80) return;
         // Pitch goes on a child transform, so the rigidbody rotation only carries yaw.
         rotateForUpDown.Rotate(-v3 * Time.deltaTime);
         limit += v3.x * Time.deltaTime;
     }
     public void CamRotateDown()
     {
+        if (limit <= -85) return;
         rotateForUpDown.Rotate(v3 * Time.deltaTime);
         limit -= v3.x * Time.deltaTime;
     }

@@ -93,9 +93,10 @@ public class RecordCtrl : MonoBehaviour
             currentRePlayMessages.Positions = transform.position;
             currentRePlayMessages.Quaternions = transform.rotation;
             currentRePlayMessages.UAVQuaternions = UAV.rotation;
-            // Once the ring is closed, the head moves on, so replay starts at the oldest remaining
-            // sample.
+            // Once the ring is closed, the head moves on, and playback with it, so replay starts at
+            // the oldest remaining sample.
             rePlayMessagesHead = rePlayMessagesHead.next;
+            playingMessages = rePlayMessagesHead;
         }
         currentRePlayMessages = currentRePlayMessages.next;
         count++;

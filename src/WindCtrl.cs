@@ -26,7 +26,7 @@ public class WindCtrl : MonoBehaviour
     {
         if (collider.tag == "Player")
         {
-            if (!GameManager.IsComplete || !MoveCtrl.IsCollision)
+            if (!GameManager.IsComplete && !MoveCtrl.IsCollision)
             {
                 // The Player-tagged collider must carry a Rigidbody.
                 collider.GetComponent<Rigidbody>().AddForce(dir * force);

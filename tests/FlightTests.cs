@@ -166,6 +166,16 @@ public class FlightTests : SceneTest
     }
 
     [Fact]
+    public void AReplayAfterTheRingOfSamplesClosesStartsFromItsOldestSample()
+    {
+        PowerOn();
+        var record = Get<RecordCtrl>("Drone");
+        Do("run 10000", "axis RVertical 1", "run 50", "axis RVertical 0", "key R", "stay Pad", "key P", "run 100");
+        Assert.True(record.isPlaying);
+        Assert.Equal(0, Position("Drone").z, 3);
+    }
+
+    [Fact]
     public void ACrashReplayWaitsForTheExplosionAndEndsInIt()
     {
         PowerOn();

@@ -32,7 +32,7 @@ public class WorldTests : SceneTest
         Do("key E 400");
         Assert.Equal(360 - 80.4, fps.eulerAngles.x, 1);
         Do("drag CamPanel 0 30");
-        Assert.Equal(360 - 81, fps.eulerAngles.x, 1);
+        Assert.Equal(360 - 80.4, fps.eulerAngles.x, 1);
         Assert.Equal(360 - 0.6, Find("FreeView").transform.eulerAngles.x, 1);
         Do("drag CamPanel 0 -30");
         Assert.Equal(0, Find("FreeView").transform.eulerAngles.x, 1);
