@@ -6,7 +6,6 @@ using System.Net;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
-using SerializableAttribute = System.SerializableAttribute;
 
 public class HttpService : MonoBehaviour
 {
@@ -14,35 +13,32 @@ public class HttpService : MonoBehaviour
     string url => server + "/phb";
     string url_post => server + "/tj";
     PhbTotalEntity phb = null;
-    bool Iscommit = true;
+    bool need_commit = true;
 
     public void ReNewPhbJSON()
     {
         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
         request.Method = "GET";
-        using (WebResponse _response = request.GetResponse())
+        using (WebResponse response = request.GetResponse())
         {
-            Stream response = _response.GetResponseStream();
-            StreamReader reader = new StreamReader(response, System.Text.Encoding.UTF8);
-            string temp = reader.ReadToEnd();
-            phb = JsonUtility.FromJson<PhbTotalEntity>(temp);
+            Stream stream = response.GetResponseStream();
+            StreamReader reader = new StreamReader(stream, System.Text.Encoding.UTF8);
+            phb = JsonUtility.FromJson<PhbTotalEntity>(reader.ReadToEnd());
         }
     }
     private void CommitPhbJSON(int id, string time)
     {
+        if (phb == null) return;
+        PhbEntity entity = phb.phb.FirstOrDefault(v => v.id == id);
+        if (entity == null)
         {
-            if (phb == null) return;
-            PhbEntity lel = phb.phb.FirstOrDefault(v => v.id == id);
-            if (lel == null)
-            {
-                phb.phb.Add(new PhbEntity { id = id, time = time });
-            }
-            else if (float.Parse(time) < float.Parse(lel.time))
-            {
-                lel.time = time;
-            }
-            else return;
+            phb.phb.Add(new PhbEntity { id = id, time = time });
         }
+        else if (float.Parse(time) < float.Parse(entity.time))
+        {
+            entity.time = time;
+        }
+        else return;
 
         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url_post);
         request.Method = "POST";
@@ -60,11 +56,7 @@ public class HttpService : MonoBehaviour
     }
     public IEnumerator GetPhbTime(int id, Text text)
     {
-        var new_network = new Thread(() =>
-        {
-            ReNewPhbJSON();
-        });
-        new_network.Start();
+        new Thread(ReNewPhbJSON).Start();
         for (int i = 0; i < 12; i++)
         {
             if (phb!= null)
@@ -83,18 +75,14 @@ public class HttpService : MonoBehaviour
     }
     public void CommitNewTime(int id, string time)
     {
-        var new_network = new Thread(() =>
-        {
-            CommitPhbJSON(id, time);
-        });
-        new_network.Start();
+        new Thread(() => CommitPhbJSON(id, time)).Start();
     }
     private void Update()
     {
-        if (GameManager.IsComplete && Iscommit)
+        if (GameManager.IsComplete && need_commit)
         {
             CommitNewTime(GameManager.SceneNumber, GameManager.time.ToString("#.#"));
-            Iscommit = false;
+            need_commit = false;
             Debug.Log("commit");
         }
     }
