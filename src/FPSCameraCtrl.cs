@@ -6,21 +6,21 @@ public class FPSCameraCtrl : MonoBehaviour
     public Vector3 v3 = new Vector3(30, 0, 0);
     public InputCtrl input;
     /// <summary>
-    /// limit tracks accumulated pitch in degrees, which each step keeps within -85..80; one frame's
+    /// pitch is the accumulated tilt in degrees, which each step keeps within -85..80; one frame's
     /// step can overshoot the bound.
     /// </summary>
-    private float limit = 0;
+    private float pitch = 0;
     void Start()
     {
         input = GetComponent<InputCtrl>();
     }
     void Update()
     {
-        if ((Input.GetKey(KeyCode.JoystickButton4) || Input.GetKey(KeyCode.Q)) && limit > -85)
+        if ((Input.GetKey(KeyCode.JoystickButton4) || Input.GetKey(KeyCode.Q)) && pitch > -85)
         {
             CamRotateDown();
         }
-        else if ((Input.GetKey(KeyCode.JoystickButton5) || Input.GetKey(KeyCode.E)) && limit < 80)
+        else if ((Input.GetKey(KeyCode.JoystickButton5) || Input.GetKey(KeyCode.E)) && pitch < 80)
         {
             CamRotateUp();
         }
@@ -29,16 +29,16 @@ public class FPSCameraCtrl : MonoBehaviour
     }
     public void CamRotateUp()
     {
-        // Skipped while the camera is inactive, so limit never moves without the real pitch.
-        if (!camera_transfrom.gameObject.activeInHierarchy || limit >= 80) return;
-        // Negative x tilts up; limit changes by the same amount to stay in step.
+        // Skipped while the camera is inactive, so pitch never moves without the camera.
+        if (!camera_transfrom.gameObject.activeInHierarchy || pitch >= 80) return;
+        // Negative x tilts up; pitch changes by the same amount to stay in step.
         camera_transfrom.Rotate(-v3 * Time.deltaTime);
-        limit += v3.x * Time.deltaTime;
+        pitch += v3.x * Time.deltaTime;
     }
     public void CamRotateDown()
     {
-        if (!camera_transfrom.gameObject.activeInHierarchy || limit <= -85) return;
+        if (!camera_transfrom.gameObject.activeInHierarchy || pitch <= -85) return;
         camera_transfrom.Rotate(v3 * Time.deltaTime);
-        limit -= v3.x * Time.deltaTime;
+        pitch -= v3.x * Time.deltaTime;
     }
 }

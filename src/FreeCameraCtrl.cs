@@ -25,11 +25,11 @@ public class FreeCameraCtrl : MonoBehaviour
         // longer applies input.
         if (MoveCtrl.IsCollision || GameManager.IsComplete)
         {
-            if ((Input.GetKey(KeyCode.JoystickButton4) || Input.GetKey(KeyCode.Q)) && limit > -85)
+            if ((Input.GetKey(KeyCode.JoystickButton4) || Input.GetKey(KeyCode.Q)) && pitch > -85)
             {
                 CamRotateDown();
             }
-            else if ((Input.GetKey(KeyCode.JoystickButton5) || Input.GetKey(KeyCode.E)) && limit < 80)
+            else if ((Input.GetKey(KeyCode.JoystickButton5) || Input.GetKey(KeyCode.E)) && pitch < 80)
             {
                 CamRotateUp();
             }
@@ -69,19 +69,19 @@ public class FreeCameraCtrl : MonoBehaviour
     /// <summary>
     /// Pitch is tracked in degrees as in FPSCameraCtrl, and each step caps it to -85..80.
     /// </summary>
-    private float limit = 0;
+    private float pitch = 0;
     public Vector3 v3 = new Vector3(30, 0, 0);
     public void CamRotateUp()
     {
-        if (limit >= 80) return;
+        if (pitch >= 80) return;
         // Pitch goes on a child transform, so the rigidbody rotation only carries yaw.
         rotateForUpDown.Rotate(-v3 * Time.deltaTime);
-        limit += v3.x * Time.deltaTime;
+        pitch += v3.x * Time.deltaTime;
     }
     public void CamRotateDown()
     {
-        if (limit <= -85) return;
+        if (pitch <= -85) return;
         rotateForUpDown.Rotate(v3 * Time.deltaTime);
-        limit -= v3.x * Time.deltaTime;
+        pitch -= v3.x * Time.deltaTime;
     }
 }
