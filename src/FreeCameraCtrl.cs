@@ -8,7 +8,7 @@ public class FreeCameraCtrl : MonoBehaviour
     public float up_down_speed = 8;
     public float rotate_speed = 40;
     private float right = 0;
-    private float forword = 0;
+    private float forward = 0;
     private float up = 0;
     private Rigidbody rb;
     public Transform rotateForUpDown;
@@ -38,7 +38,7 @@ public class FreeCameraCtrl : MonoBehaviour
             switch (GameManager.layoutMode)
             {
                 case LayoutMode.中国手:
-                    forword = input_ctrl.key_vertical_intensity;
+                    forward = input_ctrl.key_vertical_intensity;
                     right = input_ctrl.key_horizontal_intensity;
                     up = input_ctrl.key_R_vertical_intensity;
                     // Yaw accumulates in dir as Euler angles and is applied as the body rotation
@@ -46,13 +46,13 @@ public class FreeCameraCtrl : MonoBehaviour
                     dir += transform.up * input_ctrl.key_R_horizontal_intensity * Time.deltaTime * rotate_speed;
                     break;
                 case LayoutMode.日本手:
-                    forword = input_ctrl.key_vertical_intensity;
+                    forward = input_ctrl.key_vertical_intensity;
                     right = input_ctrl.key_R_horizontal_intensity;
                     up = input_ctrl.key_R_vertical_intensity;
                     dir += transform.up * input_ctrl.key_horizontal_intensity * Time.deltaTime * rotate_speed;
                     break;
                 case LayoutMode.美国手:
-                    forword = input_ctrl.key_R_vertical_intensity;
+                    forward = input_ctrl.key_R_vertical_intensity;
                     right = input_ctrl.key_R_horizontal_intensity;
                     up = input_ctrl.key_vertical_intensity;
                     dir += transform.up * input_ctrl.key_horizontal_intensity * Time.deltaTime * rotate_speed;
@@ -62,7 +62,7 @@ public class FreeCameraCtrl : MonoBehaviour
             // Horizontal motion follows the camera's facing; vertical uses world up, so pitch does
             // not change height. Example: full forward and up moves 10 forward and 8 up per
             // second.
-            rb.MovePosition(transform.position + ((transform.forward * forword + transform.right * right) * speed + Vector3.up * up * up_down_speed) * Time.deltaTime);
+            rb.MovePosition(transform.position + ((transform.forward * forward + transform.right * right) * speed + Vector3.up * up * up_down_speed) * Time.deltaTime);
         }
 
     }

@@ -24,10 +24,9 @@ public class MoveCtrl : MonoBehaviour
     public ParticleSystem particle;
     public static bool IsCollision = false;
     private float right = 0;
-    private float forword = 0;
+    private float forward = 0;
     private float up = 0;
     public Transform rotate_uav;
-    private Vector3 default_eulerAngles;
     private Vector3 collision_v3;
     private RecordCtrl recordCtrl;
     private float burn_speed;
@@ -98,7 +97,7 @@ public class MoveCtrl : MonoBehaviour
             animator.SetBool("Start", InputCtrl.Power_Start);
             // Tilt uses the stick values last read in FixedUpdate; they keep their last value
             // while power is off.
-            rotate_uav.eulerAngles = transform.eulerAngles + forward_rotate * forword + -right_rotate * right;
+            rotate_uav.eulerAngles = transform.eulerAngles + forward_rotate * forward + -right_rotate * right;
         }
     }
     private void FixedUpdate()
@@ -110,28 +109,28 @@ public class MoveCtrl : MonoBehaviour
             switch (GameManager.layoutMode)
             {
                 case LayoutMode.中国手:
-                    forword = input_ctrl.key_vertical_intensity;
+                    forward = input_ctrl.key_vertical_intensity;
                     right = input_ctrl.key_horizontal_intensity;
                     up = input_ctrl.key_R_vertical_intensity;
 
                     break;
                 case LayoutMode.日本手:
-                    forword = input_ctrl.key_vertical_intensity;
+                    forward = input_ctrl.key_vertical_intensity;
                     right = input_ctrl.key_R_horizontal_intensity;
                     up = input_ctrl.key_R_vertical_intensity;
                     break;
                 case LayoutMode.美国手:
-                    forword = input_ctrl.key_R_vertical_intensity;
+                    forward = input_ctrl.key_R_vertical_intensity;
                     right = input_ctrl.key_R_horizontal_intensity;
                     up = input_ctrl.key_vertical_intensity;
                     break;
             }
 
             velocity.x = right;
-            velocity.z = forword;
+            velocity.z = forward;
             if (InputCtrl.Power_Start)
                 velocity.y = up;
-            // The stick's magnitude is kept: forword 0.3 alone targets 3 units per second. The
+            // The stick's magnitude is kept: forward 0.3 alone targets 3 units per second. The
             // scaling is then applied on world axes.
             velocity = transform.TransformVector(velocity);
             velocity.x *= speed;
