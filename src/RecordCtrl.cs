@@ -80,13 +80,12 @@ public class RecordCtrl : MonoBehaviour
         }
         if (currentRePlayMessages.next == null)
         {
-            // Before the ring closes, the current node is filled and a new tail is appended;
-            // temp's values are overwritten by the next call.
-            RePlayMessage temp = new RePlayMessage() { Positions = transform.position, Quaternions = transform.rotation, UAVQuaternions = UAV.rotation };
+            // Before the ring closes, the current node is filled and an empty tail is appended,
+            // which the next call fills.
             currentRePlayMessages.Positions = transform.position;
             currentRePlayMessages.Quaternions = transform.rotation;
             currentRePlayMessages.UAVQuaternions = UAV.rotation;
-            currentRePlayMessages.next = temp;
+            currentRePlayMessages.next = new RePlayMessage();
         }
         else
         {
