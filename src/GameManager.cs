@@ -24,7 +24,7 @@ public class GameManager : MonoBehaviour
     {
         InputCtrl.Power_Start = false;
         MoveCtrl.IsCollision = false;
-        LucusCtrl.IsDrow = true;
+        LucusCtrl.IsDraw = true;
         IsComplete = false;
         time = 0;
     }

@@ -5,7 +5,7 @@ public class LucusCtrl : MonoBehaviour
     /// <summary>
     /// Cleared on a crash or a landing, so the trail stops there.
     /// </summary>
-    public static bool IsDrow = true;
+    public static bool IsDraw = true;
     public GameObject aim;
     private void Awake()
     {
@@ -15,7 +15,7 @@ public class LucusCtrl : MonoBehaviour
     {
         // Once the level is complete, the marker stays where the flight ended.
         if (GameManager.IsComplete) return;
-        if (IsDrow)
+        if (IsDraw)
         {
             transform.position = aim.transform.position;
         }

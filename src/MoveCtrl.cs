@@ -178,7 +178,7 @@ public class MoveCtrl : MonoBehaviour
         rotate_uav.gameObject.SetActive(false);
         particle.Play();
         IsCollision = true;
-        LucusCtrl.IsDrow = false;
+        LucusCtrl.IsDraw = false;
         recordCtrl.isRecord = false;
         burn_speed = 0;
     }

@@ -11,7 +11,7 @@ public class TriggerCtrl : MonoBehaviour
         {
             GameManager.IsComplete = true;
             recordCtrl.isRecord = false;
-            LucusCtrl.IsDrow = false;
+            LucusCtrl.IsDraw = false;
         }
 
     }

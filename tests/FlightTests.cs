@@ -29,7 +29,7 @@ public class FlightTests : SceneTest
         Do("axis LVertical 0", "axis RVertical 0", "key R", "stay Pad", "run 1");
         Assert.True(GameManager.IsComplete);
         Assert.False(Get<RecordCtrl>("Drone").isRecord);
-        Assert.False(LucusCtrl.IsDrow);
+        Assert.False(LucusCtrl.IsDraw);
         Assert.Equal("完成任务，可以选择回放或进入下一关卡", StateOf("message"));
         Assert.True(Find("NextButton").activeSelf);
     }

@@ -44,7 +44,7 @@ public class UiTests : SceneTest
         Assert.StartsWith("loaded Level3", Do("click Game LoadScene 3"));
         Assert.Equal(1, Time.timeScale);
         Assert.False(MoveCtrl.IsCollision);
-        Assert.True(LucusCtrl.IsDrow);
+        Assert.True(LucusCtrl.IsDraw);
         Assert.Equal(3, GameManager.SceneNumber);
     }
 
