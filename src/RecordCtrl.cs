@@ -95,7 +95,7 @@ public class RecordCtrl : MonoBehaviour
             // Once the ring is closed, the head moves on, and playback with it, so replay starts at
             // the oldest remaining sample.
             rePlayMessagesHead = rePlayMessagesHead.next;
-            playingMessages = rePlayMessagesHead;
+            ResetPlay();
         }
         currentRePlayMessages = currentRePlayMessages.next;
         count++;
